@@ -1,0 +1,120 @@
+using UnityEngine;
+using System.Collections;
+
+public class Timer : MonoBehaviour {
+	private GUI_Elements guiScript;
+	public GUIText secondsText;
+	public GUIText mSecondsText;
+	public float startTime = 60.0f;//Timer
+	private bool startTimer;
+	private float currTime;
+	private int seconds;
+	private int mSeconds;
+	
+	void Awake(){
+		// Formats startTime with ToString, then parses it as an int. This works for whole numbers
+		// like 60.
+		seconds = Seconds(startTime.ToString());//convert to seconds
+		mSeconds = MilliSeconds("00");//convert to milliseconds
+		PlayerPrefs.SetInt("TimeBonus",0);
+	}
+	void Start () {
+		currTime = startTime;
+		guiScript = GetComponent<GUI_Elements>();
+		guiScript.gameOver.enabled = false;
+	}
+	void Update () {
+		// Once started, the timer keeps counting. startTimer is never set back to false.
+		if (MobileControl.CanTouch.canTouch || Input.GetKeyDown(KeyCode.W))//sets the timer counting
+			startTimer = true;
+		CountDown(startTimer);
+	}
+	//timer countdown
+	private void CountDown(bool startTimer){
+		if(startTimer){
+			currTime -= Time.deltaTime;
+			SplitTime();
+			// Every frame at or below zero starts another RestartLevel coroutine until the scene
+			// reloads.
+			if(currTime <= 0){
+                guiScript.gameOver.enabled = true;
+				StartCoroutine(RestartLevel(2));
+			}
+		}
+	}
+	//Convert to seconds
+	private int Seconds(string number){
+		int second = int.Parse(number);
+		string k = string.Empty;
+		if(second < 10)
+        {
+            secondsText.color = Flash(Color.red, 1f);
+            k = "0";
+        }
+		secondsText.text = k + second;
+		return second;
+	}
+	//convert to millisecond
+	private int MilliSeconds(string number){
+		int second = int.Parse(number);
+		string k = second.ToString();
+		k += "00";
+		// Pads with zeros, then keeps two digits. Example: "5" becomes "500", shown as "50".
+		k = k.Substring(0,2);
+		mSecondsText.text = k;
+		
+		return second;
+	} 
+	//split the time
+	void SplitTime(){
+		// Assumes the float text contains '.'. A whole value such as 3 gives no splitTime[1] and
+		// throws.
+		string[] splitTime = currTime.ToString().Split('.');
+		seconds = Seconds(splitTime[0]);
+		mSeconds = MilliSeconds(splitTime[1]);
+		if(currTime <= 0){
+			seconds = Seconds("00");
+			mSeconds = MilliSeconds("00");
+		}
+	}
+	//get the time
+	public float GetTime(){
+		
+		return currTime;
+	}
+	//restart the current level
+	IEnumerator RestartLevel (float delay){
+		yield return new WaitForSeconds(delay);
+		Application.LoadLevel(Application.loadedLevel);
+	}
+	
+	private Color Flash(Color color, float speed)
+	{
+		speed = Time.time * speed * 2f * Mathf.PI;
+		speed = Mathf.Cos(speed) * 0.5f + 0.5f;
+	    color.a = speed;
+		return color;
+	}
+	
+	public void BestTime(float currentTime)
+	{
+        // The bonus is 10 coins per whole second left. Example: 12.7 s gives 120.
+        PlayerPrefs.SetInt("TimeBonus", ((int)currentTime)*10);
+        //which level has been played
+        int currentLevel = PlayerPrefs.GetInt("CurrentLevel");
+        //get data from chosen levels 
+        float bestTime = PlayerPrefs.GetFloat("BestTime_" + currentLevel);
+        int timeBonus = PlayerPrefs.GetInt("TimeBonus");
+        // Because of the OR, the first branch runs whenever time is left, and it stores the
+        // elapsed time, startTime - currentTime.
+        if (currentTime > bestTime || currTime > 0)
+        {
+            PlayerPrefs.SetFloat("BestTime_" + currentLevel, (startTime - currentTime));
+        }
+        else
+        {
+            PlayerPrefs.SetFloat("BestTime_" + currentLevel, currTime);
+        }
+        PlayerStats.GiveCoin.lvlCoins += timeBonus;
+	}
+}
