@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class AdBuddizExample : MonoBehaviour {
 	void Start(){
-    	// Start runs after Awake, so showAd is called before init.
-    	AdBuddizBinding.init();
+    	// Start runs after Awake, so init precedes showAd.
+    	AdBuddizBinding.showAd();
 	}	
 	void Awake () {
-    	AdBuddizBinding.showAd();
+    	AdBuddizBinding.init();
 	}
 }

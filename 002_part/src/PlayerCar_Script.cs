@@ -117,6 +117,7 @@ public class PlayerCar_Script : MonoBehaviour {
     //Sets the center of mass vector to the clamped vector
     Vector3 temp = GetComponent<Rigidbody>().centerOfMass;
     temp.y = -mass_center;
+    GetComponent<Rigidbody>().centerOfMass = temp;
   }
   //CHecks to see if player has reacheed maximum engine Rpm
   private void ShiftGears(){

@@ -107,6 +107,10 @@ public class SettingsMenu : MonoBehaviour {
 			back.color = Flash(back.color, 2f);
 		}
 		TouchControl();
+		if(Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor ||
+		   Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer){
+			WindowsControl();
+		}
 		// Arrow presses are latched by TouchControl and applied here, once per frame, so each
 		// press moves currCtrl by exactly one step.
 		if(right){
