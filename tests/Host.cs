@@ -15,6 +15,7 @@ public static class Host
 
 	public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.Android)
 	{
+		foreach (var e in Engine.Errors) System.IO.File.AppendAllText("/tmp/errors.txt", scene + " " + e.GetType().Name + " " + e.StackTrace.Split((char)10)[0] + "\n");
 		Engine.Reset();
 		SelectCar.CurrentCar.currCar = 0;
 		Application.platform = platform;
@@ -146,7 +147,8 @@ public static class Host
 				credits.positionMesh.transform.position = new Vector3(100, 4.5f, -1.5f);
 				break;
 			default:
-				Race();
+				if (scene.StartsWith("Level_"))
+					Race();
 				break;
 		}
 	}
