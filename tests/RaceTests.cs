@@ -4,13 +4,12 @@ using Xunit;
 
 public class RaceTests
 {
-	static PlayerCar_Script Race(RuntimePlatform platform, string layout = null)
+	static PlayerCar_Script Race(RuntimePlatform platform, string pref = "Steering", int value = 30)
 	{
 		Host.Start("Level_3", platform);
 		PlayerPrefs.SetInt("SelectedCar", 1);
 		PlayerPrefs.SetInt("Steering", 30);
-		if (layout != null)
-			PlayerPrefs.SetInt(layout, 1);
+		PlayerPrefs.SetInt(pref, value);
 		Host.Frames(2);
 		return GameObject.FindGameObjectWithTag("Car").GetComponent<PlayerCar_Script>();
 	}
@@ -43,7 +42,7 @@ public class RaceTests
 	[Fact]
 	public void Drive_EachTouchLayoutDrivesTheCar()
 	{
-		PlayerCar_Script p = Race(RuntimePlatform.Android, "Touch");
+		PlayerCar_Script p = Race(RuntimePlatform.Android, "Touch", 1);
 		GUITexture gas = Host.Tex("gasPedal"), gasOn = Host.Tex("gasPedal_on");
 		Input.touches = new[] { new Touch(Host.At(gas), TouchPhase.Stationary) };
 		Host.Frames(1);
@@ -141,5 +140,234 @@ public class RaceTests
 		bar.WheelR.groundHit = new WheelHit { point = new Vector3(0, -1.1f, 0), collider = ground.GetComponent<Collider>() };
 		Engine.Step(0.02f);
 		Assert.Equal(40, bar.rigidbody.velocity.y, 2);
+	}
+
+	[Fact]
+	public void Clock_CountsDownFromTheGasAndRestartsAtZero()
+	{
+		Host.Start("Level_3", RuntimePlatform.WindowsEditor);
+		Timer timer = Host.Get<Timer>();
+		timer.startTime = 12;
+		Host.Run(1);
+		Assert.Equal("12", timer.secondsText.text);
+		Host.Key(KeyCode.W);
+		Host.Run(1);
+		Assert.Equal("10", timer.secondsText.text);
+		Assert.Equal(2, timer.mSecondsText.text.Length);
+		Host.Run(2);
+		Assert.Equal("08", timer.secondsText.text);
+		Assert.Equal(new[] { 1f, 0f }, new[] { timer.secondsText.color.r, timer.secondsText.color.g });
+		Host.Run(9.1f);
+		Assert.True(Host.Tex("gameOver").enabled);
+		Assert.Single(Host.Loads);
+		Host.Run(2);
+		Assert.Equal(new[] { "Level_3", "Level_3" }, Host.Loads);
+	}
+
+	[Fact]
+	public void Pickups_NitroCubesCoinsCrashesAndTheFinish()
+	{
+		PlayerCar_Script p = Race(RuntimePlatform.WindowsEditor, "SavedCoins", 1000);
+		GameObject fires = p.transform.Cast<Transform>().First(t => t.name == "NitroFires").gameObject;
+		Nitro nitro = Thing("Nitro").AddComponent<Nitro>();
+		nitro.nitroActiveTime = 0.5f;
+		nitro.nitroSpeed = 100;
+		p.gameObject.SendMessage("OnTriggerEnter", nitro.GetComponent<Collider>());
+		Host.Frames(1);
+		Assert.True(fires.activeSelf);
+		Host.Run(0.6f);
+		Assert.False(fires.activeSelf);
+		float speed = p.rigidbody.velocity.z;
+		Assert.Equal(100.1f, speed, 1);
+		Host.Run(0.5f);
+		Assert.Equal(speed, p.rigidbody.velocity.z);
+
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject cube = Thing("Atomcube");
+			ParticleEmitter fire = Host.Child(cube, "Fire").AddComponent<ParticleEmitter>();
+			Host.Child(cube, "Smoke").AddComponent<ParticleEmitter>();
+			p.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = cube });
+			Assert.True(fire.emit);
+		}
+		Assert.Equal("Cube Bonus: 50", GameObject.FindGameObjectWithTag("Value").GetComponent<GUIText>().text);
+		Assert.Equal(75, PlayerStats.GiveCoin.lvlCoins);
+		foreach (string coins in new[] { "500", "300", "150", "50" })
+			p.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = Thing(coins) });
+		Assert.Equal(1075, PlayerStats.GiveCoin.lvlCoins);
+
+		Collision crash = new Collision { gameObject = Thing("Untagged"), contacts = new[] { new ContactPoint { thisCollider = p.GetComponent<Collider>() } } };
+		PlayerPrefs.SetInt("Vibration", 1);
+		p.gameObject.SendMessage("OnCollisionEnter", crash);
+		PlayerPrefs.SetInt("Vibration", 0);
+		p.gameObject.SendMessage("OnCollisionEnter", crash);
+		Assert.Equal(1, Engine.Vibrations);
+
+		Host.Key(KeyCode.W);
+		Host.Run(2.1f);
+		p.gameObject.SendMessage("OnTriggerEnter", Thing("Finish").GetComponent<Collider>());
+		Assert.Equal(570, PlayerPrefs.GetInt("TimeBonus"));
+		Assert.Equal(2.13f, PlayerPrefs.GetFloat("BestTime_3"), 1);
+		Assert.Equal(1895, PlayerPrefs.GetInt("LevelCoins"));
+		Assert.Equal(2895, PlayerPrefs.GetInt("SavedCoins"));
+		Host.Frames(1);
+		Assert.Equal("Level_Completed", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Jump_HeightAndLengthAreStoredOnLanding()
+	{
+		PlayerCar_Script p = Race(RuntimePlatform.WindowsEditor);
+		Collider ground = Thing("Untagged").GetComponent<Collider>();
+		p.frontLeftWheel.rpm = 954.93f;
+		foreach (int steps in new[] { 8, 4 })
+		{
+			p.backLeftWheel.groundHit = new WheelHit { collider = ground };
+			Engine.Step(0.25f);
+			p.backLeftWheel.groundHit = new WheelHit();
+			for (int i = 0; i < steps; i++)
+			{
+				p.transform.position += Vector3.up * 0.375f;
+				Engine.Step(0.25f);
+			}
+			p.backLeftWheel.groundHit = new WheelHit { collider = ground };
+			Engine.Step(0.25f);
+			Assert.Equal(new[] { 3, 10, 3, 10 }, new[] { "HighestJump", "LongestJump", "HighestInLevel", "LongestInLevel" }.Select(PlayerPrefs.GetInt));
+		}
+	}
+
+	[Fact]
+	public void Caption_ShowsTheLevelForTwoSeconds()
+	{
+		Race(RuntimePlatform.Android);
+		GUIText caption = GameObject.Find("Level Information").GetComponent<GUIText>();
+		Assert.Equal("Level 3", caption.text);
+		Assert.True(caption.enabled);
+		Host.Run(2.1f);
+		Assert.False(caption.enabled);
+	}
+
+	[Fact]
+	public void Sparks_FlyOnAHitAndStopOnLeaving()
+	{
+		Host.Start("Props");
+		SparksCollider bumper = Host.Make<SparksCollider>("Bumper");
+		bumper.sparks = new[] { "a", "b", "c" }.Select(n => Host.Child(null, n).AddComponent<ParticleEmitter>()).ToArray();
+		Host.Frames(1);
+		bumper.gameObject.SendMessage("OnTriggerEnter", Thing("Nitro").GetComponent<Collider>());
+		Assert.DoesNotContain(bumper.sparks, s => s.emit);
+		bumper.gameObject.SendMessage("OnTriggerEnter", Thing("Untagged").GetComponent<Collider>());
+		Assert.Single(bumper.sparks.Take(2), s => s.emit);
+		Assert.False(bumper.sparks[2].emit);
+		bumper.gameObject.SendMessage("OnTriggerExit", null);
+		Assert.DoesNotContain(bumper.sparks, s => s.emit);
+	}
+
+	[Fact]
+	public void Pause_FreezesTimeAndOffersContinueAndTheMenu()
+	{
+		Race(RuntimePlatform.Android);
+		GUI_Elements gui = Host.Get<GUI_Elements>();
+		Host.Tap(gui.pause);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(gui.continuen.enabled && gui.menu.enabled);
+		Host.Tap(gui.continuen);
+		Host.Tap(gui.timerBackground);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(gui.pause.enabled);
+		Host.Tap(gui.pause);
+		Host.Tap(gui.menu);
+		Assert.True(gui.yes.enabled && gui.no.enabled);
+		Assert.Contains("Back to Main Menu", Engine.Drawn);
+		Host.Tap(gui.no);
+		Assert.DoesNotContain("Back to Main Menu", Engine.Drawn);
+		Assert.Equal(0, Time.timeScale);
+		Host.Tap(gui.menu);
+		Host.Tap(gui.yes);
+		Assert.Equal("Garage", Application.loadedLevelName);
+		Assert.Equal(0, PlayerStats.GiveCoin.coins);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void Pause_RepeatRestartsTheLevelAfterThreeSeconds()
+	{
+		Race(RuntimePlatform.Android);
+		GUITexture repeat = Host.Tex("repeat");
+		Host.Tap(repeat);
+		Assert.Single(Host.Loads);
+		Host.Run(3);
+		Host.Tap(repeat);
+		Assert.Equal(2, Host.Loads.Count);
+		Race(RuntimePlatform.WindowsEditor);
+		Host.Key(KeyCode.R);
+		Assert.Equal(2, Host.Loads.Count);
+		Host.Frames(2);
+		Host.Key(KeyCode.Escape);
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void Cameras_SwitchAndPlayTheCinemaView()
+	{
+		Race(RuntimePlatform.WindowsEditor);
+		CameraSwitch cs = Host.Get<CameraSwitch>();
+		Camera[] cams = { cs.camera1, cs.camera2, cs.camera3, cs.camera4 };
+		foreach (int shown in new[] { 1, 2, 3, 0 })
+		{
+			Host.Key(KeyCode.C);
+			Assert.Equal(cams.Select((c, i) => i == shown), cams.Select(c => c.enabled));
+		}
+		Host.Tap(Host.Tex("camCorder"));
+		Assert.True(cs.camera2.enabled);
+		Engine.KeysDown.Add(KeyCode.K);
+		cs.gameObject.SendMessage("OnTriggerStay", Thing("Untagged", "CinemaViewTrigger").GetComponent<Collider>());
+		Assert.DoesNotContain(cams, c => c.enabled);
+		Assert.True(cs.cinemaViewCam.enabled);
+		Assert.True(cs.cinemaViewCam.animation.IsPlaying("cinemaView"));
+	}
+
+	[Fact]
+	public void Cameras_TheFollowCameraTracksTheCarAndKeepsOffTheGround()
+	{
+		PlayerCar_Script p = Race(RuntimePlatform.WindowsEditor);
+		Car_Camera follow = Host.Get<Car_Camera>();
+		p.rigidbody.velocity = new Vector3(0, 0, 35);
+		Host.Frames(30);
+		Assert.Equal(63.5f, follow.camera.fieldOfView, 3);
+		Assert.InRange((follow.transform.position - new Vector3(10, 2, -3.5f)).magnitude, 0, 0.01f);
+		Nitro nitro = Thing("Nitro").AddComponent<Nitro>();
+		nitro.nitroActiveTime = 1;
+		p.gameObject.SendMessage("OnTriggerEnter", nitro.GetComponent<Collider>());
+		float shake = 0;
+		for (int i = 0; i < 5; i++)
+		{
+			Host.Frames(1);
+			shake = System.Math.Max(shake, (follow.transform.position - new Vector3(10, 2, p.transform.position.z - 8.5f)).magnitude);
+		}
+		Assert.InRange(shake, 0.01f, 0.7f);
+		Host.Run(1);
+		GameObject ground = Thing("Untagged", "Ground");
+		ground.GetComponent<Collider>().size = new Vector3(4, 1, 4);
+		ground.transform.position = follow.transform.position - new Vector3(0, 0.8f, 0);
+		Host.Frames(5);
+		Assert.True(follow.y > 1.1f);
+	}
+
+	[Fact]
+	public void Cameras_LoopingTurnsHalfTransparentUnderTheWheel()
+	{
+		PlayerCar_Script p = Race(RuntimePlatform.Android);
+		GameObject[] loopings = GameObject.FindGameObjectsWithTag("Looping");
+		p.frontLeftWheel.groundHit = new WheelHit { collider = loopings[0].GetComponent<Collider>() };
+		Host.Frames(1);
+		Assert.Equal(new[] { 0.5f, 1f }, loopings.Select(l => l.renderer.material.color.a));
+		p.frontLeftWheel.groundHit = new WheelHit { collider = Thing("Untagged").GetComponent<Collider>() };
+		Host.Frames(1);
+		Assert.Equal(new[] { 1f, 1f }, loopings.Select(l => l.renderer.material.color.a));
+		GameObjectFollow flag = Host.Child(null, "Flag").AddComponent<GameObjectFollow>();
+		flag.target = p.transform;
+		Host.Run(1);
+		Assert.Equal(p.transform.position, flag.transform.position);
 	}
 }
