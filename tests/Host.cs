@@ -15,8 +15,8 @@ public static class Host
 
 	public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.Android)
 	{
-		foreach (var e in Engine.Errors) System.IO.File.AppendAllText("/tmp/errors.txt", scene + " " + e.GetType().Name + " " + e.StackTrace.Split((char)10)[0] + "\n");
 		Engine.Reset();
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		SelectCar.CurrentCar.currCar = 0;
 		Application.platform = platform;
 		Engine.BuildList = new[] { "Intro" }.Concat(Enumerable.Range(1, 20).Select(n => "Level_" + n))
@@ -61,6 +61,15 @@ public static class Host
 	{
 		Engine.Clicks.Add(label);
 		Frames(1);
+	}
+
+	/// <summary>Something the car or a prop meets: a collider and a body without gravity.</summary>
+	public static GameObject Thing(string tag, string name = "Thing")
+	{
+		GameObject go = new GameObject(name) { tag = tag };
+		go.AddComponent<Collider>();
+		go.AddComponent<Rigidbody>().useGravity = false;
+		return go;
 	}
 
 	public static GameObject Child(GameObject parent, string name)
@@ -120,7 +129,7 @@ public static class Host
 		switch (scene)
 		{
 			case "Intro":
-				Make<GUITexture>("Intro").gameObject.AddComponent<Intro>();
+				new GameObject("Intro").AddComponent<GUITexture>().gameObject.AddComponent<Intro>();
 				break;
 			case "Garage":
 				Garage();

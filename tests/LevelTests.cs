@@ -41,7 +41,7 @@ public class LevelTests
 		Host.Run(1);
 		Assert.NotEqual(-10, cam.position.z, 1);
 		Assert.Equal(10.198f, cam.position.magnitude, 2);
-		Assert.Equal(1, Vector3.Dot(cam.TransformDirection(Vector3.forward), (Vector3.zero - cam.position).normalized), 3);
+		Assert.InRange((cam.TransformDirection(Vector3.forward) + cam.position.normalized).magnitude, 0, 0.001f);
 	}
 
 	[Fact]

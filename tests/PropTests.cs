@@ -5,14 +5,6 @@ using Xunit;
 
 public class PropTests
 {
-	static GameObject Thing(string tag, string name = "Thing")
-	{
-		GameObject go = new GameObject(name) { tag = tag };
-		go.AddComponent<Collider>();
-		go.AddComponent<Rigidbody>().useGravity = false;
-		return go;
-	}
-
 	/// <summary>The press's height each frame for 4 s: it must reach both ends, wait there and turn.</summary>
 	static List<float> Cycle(Component press, Vector3 euler)
 	{
@@ -60,20 +52,20 @@ public class PropTests
 	public void Enemies_DriveBounceOffTheCarAndVanish()
 	{
 		Host.Start("Props");
-		Enemy enemy = Thing("Enemy").AddComponent<Enemy>();
+		Enemy enemy = Host.Thing("Enemy").AddComponent<Enemy>();
 		enemy.speed = 10;
 		enemy.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 		Host.Run(1);
 		Assert.Equal(-10, enemy.transform.position.z, 0);
-		enemy.OnCollisionEnter(new Collision { gameObject = Thing("Car") });
+		enemy.OnCollisionEnter(new Collision { gameObject = Host.Thing("Car") });
 		Assert.Equal(RigidbodyConstraints.None, enemy.rigidbody.constraints);
 		Assert.True(enemy.rigidbody.useGravity);
 		Host.Run(1.9f);
 		Assert.True(enemy);
 		Host.Run(0.2f);
 		Assert.False(enemy);
-		enemy = Thing("Enemy").AddComponent<Enemy>();
-		enemy.OnCollisionEnter(new Collision { gameObject = Thing("EnemyFinish") });
+		enemy = Host.Thing("Enemy").AddComponent<Enemy>();
+		enemy.OnCollisionEnter(new Collision { gameObject = Host.Thing("EnemyFinish") });
 		Host.Frames(1);
 		Assert.False(enemy);
 	}
@@ -88,10 +80,10 @@ public class PropTests
 		bomb.expPos = new GameObject("Spot").transform;
 		bomb.expPos.position = new Vector3(0, 5, 0);
 		bomb.radius = 50;
-		GameObject[] enemies = { Thing("Enemy"), Thing("Enemy") };
+		GameObject[] enemies = { Host.Thing("Enemy"), Host.Thing("Enemy") };
 		enemies[0].transform.position = new Vector3(3, 0, 0);
 		enemies[1].transform.position = new Vector3(0, 0, -4);
-		GameObject rock = Thing("Untagged");
+		GameObject rock = Host.Thing("Untagged");
 		rock.transform.position = new Vector3(2, 0, 0);
 		bomb.gameObject.SendMessage("Explode", null);
 		Assert.Equal(new Vector3(0, 5, 0), GameObject.Find("Boom(Clone)").transform.position);
@@ -125,16 +117,16 @@ public class PropTests
 	public void Triggers_DropObjectsForTheCarAndPlayAnimations()
 	{
 		Host.Start("Props");
-		GameObject[] drops = { Thing("Untagged"), Thing("Untagged") };
-		CarGravityActivator activator = Thing("Untagged").AddComponent<CarGravityActivator>();
+		GameObject[] drops = { Host.Thing("Untagged"), Host.Thing("Untagged") };
+		CarGravityActivator activator = Host.Thing("Untagged").AddComponent<CarGravityActivator>();
 		activator.yourObject = drops[0];
-		CarGravityTrigger trigger = Thing("Untagged").AddComponent<CarGravityTrigger>();
+		CarGravityTrigger trigger = Host.Thing("Untagged").AddComponent<CarGravityTrigger>();
 		trigger.yourObject = drops[1];
 		foreach (string tag in new[] { "Enemy", "Car" })
 		{
 			Assert.DoesNotContain(drops, d => d.rigidbody.useGravity);
-			activator.OnTriggerEnter(Thing(tag).GetComponent<Collider>());
-			trigger.OnTriggerEnter(Thing(tag).GetComponent<Collider>());
+			activator.OnTriggerEnter(Host.Thing(tag).GetComponent<Collider>());
+			trigger.OnTriggerEnter(Host.Thing(tag).GetComponent<Collider>());
 		}
 		Assert.All(drops, d => Assert.True(d.rigidbody.useGravity));
 
@@ -143,9 +135,9 @@ public class PropTests
 		Animation animation = handler.animatedObject.AddComponent<Animation>();
 		handler.animationName = "open";
 		handler.speed = 2;
-		handler.gameObject.SendMessage("OnTriggerEnter", Thing("Car", "Jamarrow").GetComponent<Collider>());
+		handler.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Car", "Jamarrow").GetComponent<Collider>());
 		Assert.False(animation.IsPlaying("open"));
-		handler.gameObject.SendMessage("OnTriggerEnter", Thing("Car", "Duplex").GetComponent<Collider>());
+		handler.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Car", "Duplex").GetComponent<Collider>());
 		Assert.True(animation.IsPlaying("open"));
 		Assert.Equal(2, animation["open"].speed);
 	}

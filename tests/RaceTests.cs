@@ -14,13 +14,6 @@ public class RaceTests
 		return GameObject.FindGameObjectWithTag("Car").GetComponent<PlayerCar_Script>();
 	}
 
-	static GameObject Thing(string tag, string name = "Thing")
-	{
-		GameObject go = new GameObject(name) { tag = tag };
-		go.AddComponent<Collider>();
-		return go;
-	}
-
 	[Fact]
 	public void Drive_SpawnsTheSelectedCarAndTheKeyboardDrivesIt()
 	{
@@ -121,7 +114,7 @@ public class RaceTests
 		align.wheelColl = coll;
 		WheelPosition position = align.gameObject.AddComponent<WheelPosition>();
 		position.wheelCol = coll;
-		GameObject ground = Thing("Untagged", "Ground");
+		GameObject ground = Host.Thing("Untagged", "Ground");
 		ground.transform.position = new Vector3(0, -0.2f, 0);
 		Host.Frames(1);
 		Assert.Equal(0.5f, (align.transform.rotation * Vector3.forward).x, 3);
@@ -169,7 +162,7 @@ public class RaceTests
 	{
 		PlayerCar_Script p = Race(RuntimePlatform.WindowsEditor, "SavedCoins", 1000);
 		GameObject fires = p.transform.Cast<Transform>().First(t => t.name == "NitroFires").gameObject;
-		Nitro nitro = Thing("Nitro").AddComponent<Nitro>();
+		Nitro nitro = Host.Thing("Nitro").AddComponent<Nitro>();
 		nitro.nitroActiveTime = 0.5f;
 		nitro.nitroSpeed = 100;
 		p.gameObject.SendMessage("OnTriggerEnter", nitro.GetComponent<Collider>());
@@ -184,7 +177,7 @@ public class RaceTests
 
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject cube = Thing("Atomcube");
+			GameObject cube = Host.Thing("Atomcube");
 			ParticleEmitter fire = Host.Child(cube, "Fire").AddComponent<ParticleEmitter>();
 			Host.Child(cube, "Smoke").AddComponent<ParticleEmitter>();
 			p.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = cube });
@@ -193,10 +186,10 @@ public class RaceTests
 		Assert.Equal("Cube Bonus: 50", GameObject.FindGameObjectWithTag("Value").GetComponent<GUIText>().text);
 		Assert.Equal(75, PlayerStats.GiveCoin.lvlCoins);
 		foreach (string coins in new[] { "500", "300", "150", "50" })
-			p.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = Thing(coins) });
+			p.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = Host.Thing(coins) });
 		Assert.Equal(1075, PlayerStats.GiveCoin.lvlCoins);
 
-		Collision crash = new Collision { gameObject = Thing("Untagged"), contacts = new[] { new ContactPoint { thisCollider = p.GetComponent<Collider>() } } };
+		Collision crash = new Collision { gameObject = Host.Thing("Untagged"), contacts = new[] { new ContactPoint { thisCollider = p.GetComponent<Collider>() } } };
 		PlayerPrefs.SetInt("Vibration", 1);
 		p.gameObject.SendMessage("OnCollisionEnter", crash);
 		PlayerPrefs.SetInt("Vibration", 0);
@@ -205,7 +198,7 @@ public class RaceTests
 
 		Host.Key(KeyCode.W);
 		Host.Run(2.1f);
-		p.gameObject.SendMessage("OnTriggerEnter", Thing("Finish").GetComponent<Collider>());
+		p.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Finish").GetComponent<Collider>());
 		Assert.Equal(570, PlayerPrefs.GetInt("TimeBonus"));
 		Assert.Equal(2.13f, PlayerPrefs.GetFloat("BestTime_3"), 1);
 		Assert.Equal(1895, PlayerPrefs.GetInt("LevelCoins"));
@@ -218,7 +211,7 @@ public class RaceTests
 	public void Jump_HeightAndLengthAreStoredOnLanding()
 	{
 		PlayerCar_Script p = Race(RuntimePlatform.WindowsEditor);
-		Collider ground = Thing("Untagged").GetComponent<Collider>();
+		Collider ground = Host.Thing("Untagged").GetComponent<Collider>();
 		p.frontLeftWheel.rpm = 954.93f;
 		foreach (int steps in new[] { 8, 4 })
 		{
@@ -254,9 +247,9 @@ public class RaceTests
 		SparksCollider bumper = Host.Make<SparksCollider>("Bumper");
 		bumper.sparks = new[] { "a", "b", "c" }.Select(n => Host.Child(null, n).AddComponent<ParticleEmitter>()).ToArray();
 		Host.Frames(1);
-		bumper.gameObject.SendMessage("OnTriggerEnter", Thing("Nitro").GetComponent<Collider>());
+		bumper.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Nitro").GetComponent<Collider>());
 		Assert.DoesNotContain(bumper.sparks, s => s.emit);
-		bumper.gameObject.SendMessage("OnTriggerEnter", Thing("Untagged").GetComponent<Collider>());
+		bumper.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Untagged").GetComponent<Collider>());
 		Assert.Single(bumper.sparks.Take(2), s => s.emit);
 		Assert.False(bumper.sparks[2].emit);
 		bumper.gameObject.SendMessage("OnTriggerExit", null);
@@ -321,7 +314,7 @@ public class RaceTests
 		Host.Tap(Host.Tex("camCorder"));
 		Assert.True(cs.camera2.enabled);
 		Engine.KeysDown.Add(KeyCode.K);
-		cs.gameObject.SendMessage("OnTriggerStay", Thing("Untagged", "CinemaViewTrigger").GetComponent<Collider>());
+		cs.gameObject.SendMessage("OnTriggerStay", Host.Thing("Untagged", "CinemaViewTrigger").GetComponent<Collider>());
 		Assert.DoesNotContain(cams, c => c.enabled);
 		Assert.True(cs.cinemaViewCam.enabled);
 		Assert.True(cs.cinemaViewCam.animation.IsPlaying("cinemaView"));
@@ -336,7 +329,7 @@ public class RaceTests
 		Host.Frames(30);
 		Assert.Equal(63.5f, follow.camera.fieldOfView, 3);
 		Assert.InRange((follow.transform.position - new Vector3(10, 2, -3.5f)).magnitude, 0, 0.01f);
-		Nitro nitro = Thing("Nitro").AddComponent<Nitro>();
+		Nitro nitro = Host.Thing("Nitro").AddComponent<Nitro>();
 		nitro.nitroActiveTime = 1;
 		p.gameObject.SendMessage("OnTriggerEnter", nitro.GetComponent<Collider>());
 		float shake = 0;
@@ -347,7 +340,7 @@ public class RaceTests
 		}
 		Assert.InRange(shake, 0.01f, 0.7f);
 		Host.Run(1);
-		GameObject ground = Thing("Untagged", "Ground");
+		GameObject ground = Host.Thing("Untagged", "Ground");
 		ground.GetComponent<Collider>().size = new Vector3(4, 1, 4);
 		ground.transform.position = follow.transform.position - new Vector3(0, 0.8f, 0);
 		Host.Frames(5);
@@ -362,7 +355,7 @@ public class RaceTests
 		p.frontLeftWheel.groundHit = new WheelHit { collider = loopings[0].GetComponent<Collider>() };
 		Host.Frames(1);
 		Assert.Equal(new[] { 0.5f, 1f }, loopings.Select(l => l.renderer.material.color.a));
-		p.frontLeftWheel.groundHit = new WheelHit { collider = Thing("Untagged").GetComponent<Collider>() };
+		p.frontLeftWheel.groundHit = new WheelHit { collider = Host.Thing("Untagged").GetComponent<Collider>() };
 		Host.Frames(1);
 		Assert.Equal(new[] { 1f, 1f }, loopings.Select(l => l.renderer.material.color.a));
 		GameObjectFollow flag = Host.Child(null, "Flag").AddComponent<GameObjectFollow>();

@@ -5,10 +5,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum TextAlignment { Left, Center, Right }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum FontStyle { Normal, Italic }
+	public enum TextAlignment { Left, Center }
+	public enum TextAnchor { UpperLeft, MiddleCenter }
+	public enum WrapMode { Default, Once }
 	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
 
 	public class Texture : Object { }
@@ -165,7 +165,6 @@ namespace UnityEngine
 	/// <summary>An axis-aligned box of the given size about its transform's position.</summary>
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public Vector3 size = new Vector3(1, 1, 1);
 		public Bounds bounds { get { return new Bounds(transform.position, size); } }
 	}
@@ -214,7 +213,7 @@ namespace UnityEngine
 	{
 		static IEnumerable<Collider> Colliders()
 		{
-			return Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
+			return Engine.scene.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).ToArray();
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
