@@ -106,10 +106,10 @@ public class MenuTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Touch"));
 		for (int i = 0; i < 25; i++)
 			Host.Tap(s.plus);
-		Assert.Equal("45", s.steerStrengthNrTxt.text);
+		Assert.Equal(new[] { 45, 45 }, new[] { int.Parse(s.steerStrengthNrTxt.text), PlayerPrefs.GetInt("Steering") });
 		for (int i = 0; i < 30; i++)
 			Host.Tap(s.minus);
-		Assert.Equal("20", s.steerStrengthNrTxt.text);
+		Assert.Equal(new[] { 20, 20 }, new[] { int.Parse(s.steerStrengthNrTxt.text), PlayerPrefs.GetInt("Steering") });
 		Host.Tap(s.header_graphics);
 		Host.Click("High Quality");
 		Assert.Equal(3, QualitySettings.GetQualityLevel());

@@ -172,8 +172,8 @@ public class SettingsMenu : MonoBehaviour {
 				
 			if(plus.HitTest(touch.position) && touch.phase == TouchPhase.Began){
 				audio.Play();
-				// Steering strength is saved before it is clamped. The 20 to 45 limit is applied
-				// in OnGUI, so an out-of-range value can be stored for one frame.
+				// Steering strength is saved on each press; Steering() in OnGUI then clamps it to 20..45
+				// and saves the clamped value.
 				steerStrength++;
 				PlayerPrefs.SetInt("Steering",steerStrength);
 				plus.texture = textures[12];
@@ -321,6 +321,7 @@ public class SettingsMenu : MonoBehaviour {
 		if(steerStrength <= 20){
 			steerStrength = 20;
 		}
+		PlayerPrefs.SetInt("Steering",steerStrength);
 		plus.enabled = true;
 		minus.enabled = true;
 		steerStrengthNrTxt.text = steerStrength.ToString();

@@ -44,8 +44,14 @@ namespace UnityEngine
 		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; }
 
-		/// <summary>The scene changes at the end of the frame.</summary>
-		public static void LoadLevel(string name) { Engine.pendingLoad = name; }
+		/// <summary>The scene changes at the end of the frame; a scene that is not in the build list is not loaded.</summary>
+		public static void LoadLevel(string name)
+		{
+			if (Engine.BuildList.Contains(name))
+				Engine.pendingLoad = name;
+			else
+				Debug.Log("Application.LoadLevel: " + name + " is not in the build list");
+		}
 		public static void LoadLevel(int index) { LoadLevel(Engine.BuildList[index]); }
 
 		/// <summary>Nothing streams in a local build: a scene in the build list is all there.</summary>
