@@ -150,8 +150,8 @@ public static class Host
 				break;
 			case "Credits":
 				Credits credits = Make<Credits>("Credits");
-				credits.nameString = new[] { "Ann", "Ben", "Cid", "Dan", "Eve" };
-				credits.positionString = new[] { "Code", "Art", "Sound", "Levels", "Tests" };
+				credits.nameString = new[] { "Ann", "Ben", "Cid", "Dan" };
+				credits.positionString = new[] { "Code", "Art", "Sound", "Levels" };
 				credits.nameMesh.transform.position = new Vector3(100, 2, -1.5f);
 				credits.positionMesh.transform.position = new Vector3(100, 4.5f, -1.5f);
 				break;

@@ -109,6 +109,7 @@ public class LevelTests
 		Assert.InRange(name.position.x, 0.7f, 100);
 		Host.Run(25);
 		Assert.Equal(new[] { "Credits", "Garage" }, Host.Loads);
+		Assert.Empty(Engine.Errors);
 		Host.Start("Credits");
 		Host.Key(KeyCode.Escape);
 		Assert.Equal("Garage", Host.Loads.Last());

@@ -180,6 +180,11 @@ public class MenuTests
 		Host.Click("Select Car");
 		Host.Click("Yes");
 		Assert.Equal(1, PlayerPrefs.GetInt("SelectedCar"));
+		Screen.width = 1600;
+		Engine.Load("Garage");
+		Host.Frames(1);
+		Assert.Equal(265, Host.Get<SelectCar>().windowRects.x);
+		Assert.Single(Object.FindObjectsOfType(typeof(Transform)), t => t.name == "Jamarrow");
 	}
 
 	[Fact]

@@ -45,7 +45,11 @@ public class PropTests
 		lower.speed = 10;
 		lower.maxUp = 5;
 		lower.delay = 1;
+		lower.open = Host.Clips("open")[0];
 		Assert.True(Cycle(lower, new Vector3(90, 0, 0))[0] > 0);
+		Host.Run(0.3f);
+		Assert.True(lower.audio.isPlaying);
+		Assert.Equal(lower.open, lower.audio.clip);
 	}
 
 	[Fact]

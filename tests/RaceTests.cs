@@ -57,9 +57,16 @@ public class RaceTests
 		PlayerPrefs.SetInt("Accelerate", 0);
 		PlayerPrefs.SetInt("JoyStick", 1);
 		Engine.Slider = -0.5f;
+		MobileControl.CanTouch.canTouch = false;
 		Host.Tap(gas, TouchPhase.Stationary);
 		Host.Frames(1);
 		Assert.Equal(-15, p.frontLeftWheel.steerAngle, 3);
+		Assert.True(MobileControl.CanTouch.canTouch);
+		p = Race(RuntimePlatform.IPhonePlayer, "Accelerate", 1);
+		Host.Frames(1);
+		Host.Tap(Host.Tex("gasPedal"), TouchPhase.Stationary);
+		Assert.Equal(200, p.frontLeftWheel.motorTorque);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -139,6 +146,7 @@ public class RaceTests
 	public void Clock_CountsDownFromTheGasAndRestartsAtZero()
 	{
 		Host.Start("Level_3", RuntimePlatform.WindowsEditor);
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		Timer timer = Host.Get<Timer>();
 		timer.startTime = 12;
 		Host.Run(1);
@@ -150,6 +158,8 @@ public class RaceTests
 		Host.Run(2);
 		Assert.Equal("08", timer.secondsText.text);
 		Assert.Equal(new[] { 1f, 0f }, new[] { timer.secondsText.color.r, timer.secondsText.color.g });
+		Engine.Step(0.9117f);
+		Assert.Equal("05", timer.mSecondsText.text);
 		Host.Run(9.1f);
 		Assert.True(Host.Tex("gameOver").enabled);
 		Assert.Single(Host.Loads);
@@ -200,6 +210,8 @@ public class RaceTests
 		Host.Run(2.1f);
 		p.gameObject.SendMessage("OnTriggerEnter", Host.Thing("Finish").GetComponent<Collider>());
 		Assert.Equal(570, PlayerPrefs.GetInt("TimeBonus"));
+		Assert.Equal(2.13f, PlayerPrefs.GetFloat("BestTime_3"), 1);
+		Host.Get<Timer>().BestTime(50);
 		Assert.Equal(2.13f, PlayerPrefs.GetFloat("BestTime_3"), 1);
 		Assert.Equal(1895, PlayerPrefs.GetInt("LevelCoins"));
 		Assert.Equal(2895, PlayerPrefs.GetInt("SavedCoins"));

@@ -25,8 +25,8 @@ public class Credits : MonoBehaviour {
 		} else {
 			AudioListener.pause = false;
 		}
-		// The exit is checked before SetCredits, so namePosition 4 never indexes the arrays; they
-		// need at least four entries.
+		// The arrays need at least four entries; once the fourth has passed, namePosition is 4 and
+		// the text is left as it is until Garage loads at the end of the frame.
 		if (namePosition == 4 || Input.GetKeyDown (KeyCode.Escape)) { //After all names appeared, escape the credit scene and get back to the Main Menu
 			Application.LoadLevel("Garage");
 		}
@@ -36,7 +36,8 @@ public class Credits : MonoBehaviour {
 		// current index.
 		StopCredtis (nameMesh, positionMesh, 0.7f);//Stop the credits at x position
 		NewCredits (nameMesh, positionMesh, -35);
-		SetCredits (nameMesh, positionMesh);
+		if (namePosition < 4)
+			SetCredits (nameMesh, positionMesh);
 
 	}
 

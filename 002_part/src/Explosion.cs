@@ -16,10 +16,11 @@ public void Explode(){
     foreach ( Collider hit in colliders){
       if (hit.gameObject.tag == "Enemy") {
         hit.rigidbody.AddExplosionForce (power, explosionPos, radius);
-        // Each enemy in the radius pays 10 coins; Destroy is delayed, so an enemy caught by two
-        // explosions within 2 s pays twice.
+        // Each enemy in the radius pays 10 coins once: it loses its tag, so a second explosion
+        // within the 2 s before Destroy, or another of its colliders, pays nothing.
         PlayerStats.GiveCoin.coins+=10;
         Destroy (hit.gameObject, 2);
+        hit.gameObject.tag = "Untagged";
       }
     }
 }

@@ -41,8 +41,8 @@ public class LoadingScreen : MonoBehaviour {
 	//Loads the next level, starts from level_1 and if finished with level_1, countinues and loads level_2 untill
 	//currentLevel == savedLevel
 	void LoadNextLevel(int currentLevel, int savedLevel){
-		// Progress is taken by build index here, but the scene is loaded by its "Level_" name.
-		progress = Application.GetStreamProgressForLevel(currentLevel);
+		// Progress is taken for the next level, the one that is loaded by its "Level_" name.
+		progress = Application.GetStreamProgressForLevel("Level_" + (currentLevel + 1));
 		// Moves one level forward as long as current and saved levels differ.
 		if(progress ==  1f && Mathf.Abs(savedLevel - currentLevel) >= 1 ){
 			currentLevel++;

@@ -51,8 +51,12 @@ public class LowerPress : MonoBehaviour {
 		// Moves along local Z while the end check reads localPosition.y, so the parent's rotation
 		// decides when the limit is reached.
 		transform.Translate(0,0,-speed*Time.deltaTime);
-		// PlayOneShot runs every frame of movement, layering the clip until the limit.
-		audio.PlayOneShot(open,2f);
+		// The clip starts once per travel, and again only if it ends first; Stop ends it at the limit.
+		if(!audio.isPlaying)
+		{
+			audio.clip=open;
+			audio.Play();
+		}
 		if(transform.localPosition.y>=maxUp)
 		{
 			stop=false;
@@ -64,7 +68,11 @@ public class LowerPress : MonoBehaviour {
 	
 	 void Downwards (float maxDown) {
 		transform.Translate(0,0,speed*Time.deltaTime);
-		audio.PlayOneShot(close,2f);
+		if(!audio.isPlaying)
+		{
+			audio.clip=close;
+			audio.Play();
+		}
 		if(transform.localPosition.y<=maxDown)
 		{
 			stop=true;

@@ -36,20 +36,21 @@ public class MobileControl : MonoBehaviour {
   void Awake(){
     // Reset here so input is blocked until the player first holds the gas pedal.
     CanTouch.canTouch = false;
-    // The car is found a moment after Awake, so carScript stays null for the first frames and any
-    // touch handler that runs then would throw.
+    // The car is found a moment after Awake, so carScript stays null for the first frames and
+    // Update waits for it.
     StartCoroutine ("Wait");
   }
   void Start () {
-    //If the player is playing on an android phone set the gui script / this is a left over from mobile demo
-    if (Application.platform == RuntimePlatform.Android) {
-      // guiScript is only set on Android, so on any other platform every touch layout fails on
-      // first use.
+    //If the player is playing on a phone set the gui script; the desktop drives by keyboard through PauseMenu
+    if (Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.WindowsEditor &&
+        Application.platform != RuntimePlatform.WindowsWebPlayer && Application.platform != RuntimePlatform.OSXWebPlayer) {
       guiScript= GetComponent<GUI_Elements> ();
     }
   }
 
   void Update(){
+    if (carScript == null)
+      return;
     // Only the first layout flag equal to 1 is used, in the order Touch, TouchLeft, Accelerate,
     // JoyStick.
     if (PlayerPrefs.GetInt ("Touch") == 1) {
@@ -156,7 +157,7 @@ public class MobileControl : MonoBehaviour {
         guiScript.left_on.enabled = false;
       }
       //the drive right touch gui element
-      if(guiScript.right.HitTest(tch.position) || guiScript.right.HitTest(tch.position)){
+      if(guiScript.right.HitTest(tch.position) || guiScript.right_on.HitTest(tch.position)){
         //Turn the car to the right
         carScript.steerInputTouch = 1;
         guiScript.right.enabled = false;
@@ -223,7 +224,7 @@ public class MobileControl : MonoBehaviour {
         guiScript.left_on.enabled = false;
       }
       //the drive right touch gui element
-      if(guiScript.right.HitTest(tch.position) || guiScript.right.HitTest(tch.position)){
+      if(guiScript.right.HitTest(tch.position) || guiScript.right_on.HitTest(tch.position)){
         //Turn the car to the right
         carScript.steerInputTouch = 1;
         guiScript.right.enabled = false;
@@ -255,6 +256,7 @@ public class MobileControl : MonoBehaviour {
       carScript.steerInputTouch = slider;
 
       if (tch.phase == TouchPhase.Stationary && guiScript.gasPedal.HitTest (tch.position) || guiScript.gasPedal_on.HitTest (tch.position)) {
+        CanTouch.canTouch = true;
         carScript.motorInputTouch = 1;
         guiScript.gasPedal.enabled = false;
         guiScript.gasPedal_on.enabled = true;

@@ -31,10 +31,11 @@ public class SelectCar : Cars
 
 	bool allowGoRight = true, allowGoLeft = true;
 	/// <summary>
-	/// Both this rect and ResizeGUI's input use the 800x480 design space, yet it is built from the
-	/// real screen size.
+	/// Given in the 800x480 design space, like every rect that goes through ResizeGUI.
 	/// </summary>
-	public Rect windowRects = new Rect((Screen.width - 270) / 2, Screen.height / 2 , 400, 0);
+	public Rect windowRects = new Rect((800 - 270) / 2, 480 / 2 , 400, 0);
+	// The selected cars kept alive from an earlier visit to this scene, which holds its own copies.
+	static System.Collections.Generic.List<GameObject> keptCars = new System.Collections.Generic.List<GameObject>();
 
 	float nativeWidth = 800;
 	float nativeHeight = 480;
@@ -48,6 +49,14 @@ public class SelectCar : Cars
 		}
 
 		ShowCar(PlayerPrefs.GetInt("SelectedCar"));
+		if (keptCars.Count > 0)
+		{
+			foreach (GameObject g in keptCars)
+				Destroy(g);
+			keptCars.Clear();
+			keptCars.Add(cars[PlayerPrefs.GetInt("SelectedCar")]);
+			DontDestroyOnLoad(keptCars[0]);
+		}
 	}
 
 	void Start()
@@ -267,7 +276,8 @@ public class SelectCar : Cars
 		{
 			audio.Play();
 			PlayerPrefs.SetInt("SelectedCar", CurrentCar.currCar);
-			// Keeps the chosen car object alive when another scene loads.
+			// Keeps the chosen car object alive when another scene loads, until this scene loads again.
+			keptCars.Add(cars[CurrentCar.currCar]);
 			DontDestroyOnLoad(cars[CurrentCar.currCar]);
 			selectCar = false;
 		}

@@ -50,9 +50,12 @@ public class Stamper : MonoBehaviour {
 	
 	 void Upwards (float maxUp) {
 		transform.Translate(0,speed*Time.deltaTime,0);
-		// Called every frame of travel, so the open clip is stacked repeatedly until the top is
-		// reached.
-		audio.PlayOneShot(open,2f);
+		// The clip starts once per travel, and again only if it ends first; Stop ends it at the limit.
+		if(!audio.isPlaying)
+		{
+			audio.clip=open;
+			audio.Play();
+		}
 		if(transform.localPosition.y>=maxUp)
 		{
 			stop=false;
@@ -64,7 +67,11 @@ public class Stamper : MonoBehaviour {
 	
 	 void Downwards (float maxDown) {
 		transform.Translate(0,-speed*Time.deltaTime,0);
-		audio.PlayOneShot(close,2f);
+		if(!audio.isPlaying)
+		{
+			audio.clip=close;
+			audio.Play();
+		}
 		if(transform.localPosition.y<=maxDown)
 		{
 			stop=true;

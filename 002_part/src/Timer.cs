@@ -57,9 +57,10 @@ public class Timer : MonoBehaviour {
 	//convert to millisecond
 	private int MilliSeconds(string number){
 		int second = int.Parse(number);
-		string k = second.ToString();
+		string k = number;
 		k += "00";
-		// Pads with zeros, then keeps two digits. Example: "5" becomes "500", shown as "50".
+		// Pads with zeros, then keeps two digits. Example: "5" becomes "500", shown as "50", and
+		// "05" stays "05".
 		k = k.Substring(0,2);
 		mSecondsText.text = k;
 		
@@ -67,9 +68,8 @@ public class Timer : MonoBehaviour {
 	} 
 	//split the time
 	void SplitTime(){
-		// Assumes the float text contains '.'. A whole value such as 3 gives no splitTime[1] and
-		// throws.
-		string[] splitTime = currTime.ToString().Split('.');
+		// Always written with a '.' and at least one decimal, whatever the locale: 3 gives "3.0".
+		string[] splitTime = currTime.ToString("0.0######", System.Globalization.CultureInfo.InvariantCulture).Split('.');
 		seconds = Seconds(splitTime[0]);
 		mSeconds = MilliSeconds(splitTime[1]);
 		if(currTime <= 0){
@@ -105,15 +105,11 @@ public class Timer : MonoBehaviour {
         //get data from chosen levels 
         float bestTime = PlayerPrefs.GetFloat("BestTime_" + currentLevel);
         int timeBonus = PlayerPrefs.GetInt("TimeBonus");
-        // Because of the OR, the first branch runs whenever time is left, and it stores the
-        // elapsed time, startTime - currentTime.
-        if (currentTime > bestTime || currTime > 0)
+        // The elapsed time, startTime - currentTime, is stored when time is left and it is the
+        // level's first or a shorter one than the stored best time.
+        if (currentTime > 0 && (!PlayerPrefs.HasKey("BestTime_" + currentLevel) || startTime - currentTime < bestTime))
         {
             PlayerPrefs.SetFloat("BestTime_" + currentLevel, (startTime - currentTime));
-        }
-        else
-        {
-            PlayerPrefs.SetFloat("BestTime_" + currentLevel, currTime);
         }
         PlayerStats.GiveCoin.lvlCoins += timeBonus;
 	}

@@ -50,7 +50,11 @@ public class UpperPress : MonoBehaviour {
 		// Movement axis is local Z; the limit check uses Y, so it only ends if the parent
 		// orientation maps one onto the other.
 		transform.Translate(0,0,speed*Time.deltaTime);
-		audio.PlayOneShot(open,2f);
+		if(!audio.isPlaying)
+		{
+			audio.clip=open;
+			audio.Play();
+		}
 		if(transform.localPosition.y>=maxUp)
 		{
 			stop=false;
@@ -62,7 +66,11 @@ public class UpperPress : MonoBehaviour {
 	
 	 void Downwards (float maxDown) {
 		transform.Translate(0,0,-speed*Time.deltaTime);
-		audio.PlayOneShot(close,2f);
+		if(!audio.isPlaying)
+		{
+			audio.clip=close;
+			audio.Play();
+		}
 		if(transform.localPosition.y<=maxDown)
 		{
 			stop=true;
