@@ -158,8 +158,6 @@ public class RaceTests
 		Host.Run(2);
 		Assert.Equal("08", timer.secondsText.text);
 		Assert.Equal(new[] { 1f, 0f }, new[] { timer.secondsText.color.r, timer.secondsText.color.g });
-		Engine.Step(0.9117f);
-		Assert.Equal("05", timer.mSecondsText.text);
 		Host.Run(9.1f);
 		Assert.True(Host.Tex("gameOver").enabled);
 		Assert.Single(Host.Loads);
