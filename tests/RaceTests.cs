@@ -323,8 +323,8 @@ public class RaceTests
 		}
 		Host.Tap(Host.Tex("camCorder"));
 		Assert.True(cs.camera2.enabled);
-		Engine.KeysDown.Add(KeyCode.K);
 		cs.gameObject.SendMessage("OnTriggerStay", Host.Thing("Untagged", "CinemaViewTrigger").GetComponent<Collider>());
+		Host.Key(KeyCode.K);
 		Assert.DoesNotContain(cams, c => c.enabled);
 		Assert.True(cs.cinemaViewCam.enabled);
 		Assert.True(cs.cinemaViewCam.animation.IsPlaying("cinemaView"));

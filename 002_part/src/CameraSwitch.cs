@@ -18,6 +18,7 @@ public class CameraSwitch : MonoBehaviour {
 	public Font font;
 	
 	private int camNumber;
+	private bool inCinemaTrigger;
 	
 	// Use this for initialization
 	void Start () {
@@ -91,18 +92,8 @@ public class CameraSwitch : MonoBehaviour {
 			
 		}
 		
-		
-	}
-	
-	void OnTriggerStay(Collider hit) {
-	
-	
-	// Matches by exact object name, so renaming the trigger disables the cinema view.
-	if(hit.gameObject.name=="CinemaViewTrigger")
-	{
-		
-		
-		if(Input.GetKeyDown(KeyCode.K))
+		// Read here, as key-down holds for one frame and a frame may have no physics step.
+		if(inCinemaTrigger&&Input.GetKeyDown(KeyCode.K))
 		{	
 			
 			camera1.enabled=false;
@@ -116,6 +107,19 @@ public class CameraSwitch : MonoBehaviour {
 		
 			
 		}
+		
+		
+	}
+	
+	void OnTriggerStay(Collider hit) {
+	
+	
+	// Matches by exact object name, so renaming the trigger disables the cinema view.
+	if(hit.gameObject.name=="CinemaViewTrigger")
+	{
+		
+		
+		inCinemaTrigger=true;
 
 		cinemaViewCam.animation.wrapMode= WrapMode.Once;
 		
@@ -123,8 +127,8 @@ public class CameraSwitch : MonoBehaviour {
 		
 	}
 	
-	void OnTriggerExit() {
-	
+	void OnTriggerExit(Collider hit) {
+		if(hit.gameObject.name=="CinemaViewTrigger") inCinemaTrigger=false;
 	}
 	
 	

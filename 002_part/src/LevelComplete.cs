@@ -117,10 +117,9 @@ public class LevelComplete : MonoBehaviour {
 	private void ShowBestTime () {
 		int currLevel = PlayerPrefs.GetInt("CurrentLevel");
 		float saveTime = PlayerPrefs.GetFloat ("BestTime_" + currLevel);
-		int playerCurrTime = PlayerPrefs.GetInt ("TimeBonus");
-		// The second test makes any positive time bonus show the best-time message, whatever the
-		// saved time is.
-		if(playerCurrTime > saveTime || playerCurrTime > 0) { // Showing "SUPER BEST TIME!" message
+		float playerCurrTime = PlayerPrefs.GetFloat ("LevelTime");
+		// The saved best time already holds this run's time when it set a record.
+		if(playerCurrTime <= saveTime) { // Showing "SUPER BEST TIME!" message
 			bestTime.enabled = true;
 		}
 	}

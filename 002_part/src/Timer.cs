@@ -105,6 +105,7 @@ public class Timer : MonoBehaviour {
         //get data from chosen levels 
         float bestTime = PlayerPrefs.GetFloat("BestTime_" + currentLevel);
         int timeBonus = PlayerPrefs.GetInt("TimeBonus");
+        PlayerPrefs.SetFloat("LevelTime", startTime - currentTime);
         // The elapsed time, startTime - currentTime, is stored when time is left and it is the
         // level's first or a shorter one than the stored best time.
         if (currentTime > 0 && (!PlayerPrefs.HasKey("BestTime_" + currentLevel) || startTime - currentTime < bestTime))
