@@ -34,7 +34,7 @@ public class Credits : MonoBehaviour {
 			MoveCredits (nameMesh, positionMesh, -70);
 		// The order matters: move, stop at x 0.7, recycle at x -35, then set the text for the
 		// current index.
-		StopCredtis (nameMesh, positionMesh, 0.7f);//Stop the credits at x position
+		StopCredits (nameMesh, positionMesh, 0.7f);//Stop the credits at x position
 		NewCredits (nameMesh, positionMesh, -35);
 		if (namePosition < 4)
 			SetCredits (nameMesh, positionMesh);
@@ -52,7 +52,7 @@ public class Credits : MonoBehaviour {
 			StopCoroutine("Wait");
 		}
 	}
-	private void StopCredtis (TextMesh nameMesh, TextMesh positionMesh, float stopPoint) {
+	private void StopCredits (TextMesh nameMesh, TextMesh positionMesh, float stopPoint) {
 		if (nameMesh.gameObject.transform.position.x <= stopPoint) { // Credits are stop at this point
 			move = false;
 			// Wait is started again on every frame the credit stays past the stop point.

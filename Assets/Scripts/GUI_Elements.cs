@@ -46,8 +46,8 @@ public class GUI_Elements : MonoBehaviour {
 	public List<GUITexture> texture = new List<GUITexture>() ;
 
 	private void Awake () {
-		foreach (GUITexture textureName in FindObjectsOfType(typeof(GUITexture)) as GUITexture[]) { // Find all GUITexture
-			texture.Add(textureName);   // All GUITexture are being added to the List 
+		foreach (GUITexture foundTexture in FindObjectsOfType(typeof(GUITexture)) as GUITexture[]) { // Find all GUITexture
+			texture.Add(foundTexture);   // All GUITexture are being added to the List 
 			// Sorting is repeated on every add; only the final order matters.
 			texture.Sort(SortByName); // Sort the list
 		}

@@ -101,7 +101,7 @@ public class PlayerStats : MonoBehaviour {
     // 10.
     s = (v * t)/10;
   }
-  private void HeightDistanc(){
+  private void HeightDistance(){
     tempHeight = (transform.position.y - tempY);
   }
 
@@ -109,7 +109,7 @@ public class PlayerStats : MonoBehaviour {
     if (!backLeftWheelCollider.isGrounded) {
       currentTime += Time.deltaTime;
       JumpDistance ();
-      HeightDistanc ();
+      HeightDistance ();
       StoreStats ();
       storeYposition = false;
       save = true;

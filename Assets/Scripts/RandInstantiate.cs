@@ -29,9 +29,9 @@ public class RandInstantiate : MonoBehaviour
         }
         if (timer == 0)
         {
-            GameObject rNum = gos[Random.Range(0, gos.Length)];
-            Transform cVector = spawnPoints[Random.Range(0, spawnPoints.Length)];
-            Instantiate(rNum, cVector.position, cVector.rotation);
+            GameObject randomObject = gos[Random.Range(0, gos.Length)];
+            Transform spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
+            Instantiate(randomObject, spawnPoint.position, spawnPoint.rotation);
             timer = coolDown;
         }
     }

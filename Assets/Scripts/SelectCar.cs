@@ -23,7 +23,7 @@ public class SelectCar : Cars
 	bool showBuyButton = false,
 		 cantBuyMessage = false, canBuyMessage = false, cantSelect = false, subtractCoins = false, selectCar = false, selectCarGUI = true;
 
-	int score, deltaScore, substract;
+	int score, deltaScore, newBalance;
 
 	float startTime;
 
@@ -235,7 +235,7 @@ public class SelectCar : Cars
 			PlayerPrefs.SetInt("Buyed" + CurrentCar.currCar, 1);
 			// The new balance is computed once, e.g. 100000 - 30000 = 70000. Points then writes it
 			// every frame while subtractCoins stays set.
-			substract = score - price;
+			newBalance = score - price;
 			showBuyButton = false;
 			canBuyMessage = false;
 			subtractCoins = true;
@@ -323,8 +323,8 @@ public class SelectCar : Cars
 		coins_var.text = score.ToString();
 		if (subtractCoins)
 		{
-			coins_var.text = substract.ToString();
-			PlayerPrefs.SetInt("SavedCoins", substract);
+			coins_var.text = newBalance.ToString();
+			PlayerPrefs.SetInt("SavedCoins", newBalance);
 		}
 	}
 

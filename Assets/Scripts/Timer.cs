@@ -45,26 +45,26 @@ public class Timer : MonoBehaviour {
 	//Convert to seconds
 	private int Seconds(string number){
 		int second = int.Parse(number);
-		string k = string.Empty;
+		string leadingZero = string.Empty;
 		if(second < 10)
         {
             secondsText.color = Flash(Color.red, 1f);
-            k = "0";
+            leadingZero = "0";
         }
-		secondsText.text = k + second;
+		secondsText.text = leadingZero + second;
 		return second;
 	}
 	//convert to millisecond
 	private int MilliSeconds(string number){
-		int second = int.Parse(number);
-		string k = number;
-		k += "00";
+		int mSecond = int.Parse(number);
+		string digits = number;
+		digits += "00";
 		// Pads with zeros, then keeps two digits. Example: "5" becomes "500", shown as "50", and
 		// "05" stays "05".
-		k = k.Substring(0,2);
-		mSecondsText.text = k;
+		digits = digits.Substring(0,2);
+		mSecondsText.text = digits;
 		
-		return second;
+		return mSecond;
 	} 
 	//split the time
 	void SplitTime(){
