@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219
 
 /// <summary>
 /// Main menu for touch and mouse input. A button press only records a target in menuSelect; the

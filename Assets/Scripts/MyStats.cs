@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219
 
 public class MyStats : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-#pragma warning disable 219
 
 /// <summary>
 /// Garage screen. Ownership is stored per car index as "Buyed&lt;n&gt;" = 1, the chosen car as
