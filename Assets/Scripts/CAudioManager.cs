@@ -240,7 +240,6 @@ public class CAudioManager : MonoBehaviour {
 	public void SetClip(string[] names, AudioClip[] clips) {
 		// The array passed in is used directly, not copied. names needs at least as many entries
 		// as clips.
-		this.clips = new AudioClip[clips.Length];
 		this.clips = clips;
 		for (int i = 0; i<clips.Length; i++) {
 			this.clips[i].name = names[i];

@@ -105,44 +105,28 @@ public class Car_Camera : MonoBehaviour {
 		//Shoot Ray down from the camera to detect distance to ground
 		if(Physics.Raycast(transform.position,-transform.up,out hit))
 		{
-
-
-			
-			bool tee=false;
-			bool tee2=false;
 			distanceToGround = hit.distance;//Check how close ground is with ray
 			
-		Vector3 forward = transform.TransformDirection(-Vector3.up)*distanceToGround;
 			//Surface is close
 			if(distanceToGround<0.5f)
 			{
-				tee=true;
 				//Raise camera higher up the Y-axis
-				if(tee==true)
+				// With 2 per second the approach is exponential, so y never jumps even on
+				// large frame times.
+				y = Mathf.Lerp(y, 4, 2 * Time.deltaTime);
+				
+				if(carScript.currentSpeed>50f)
 				{
-					// With 2 per second the approach is exponential, so y never jumps even on
-					// large frame times.
-					y = Mathf.Lerp(y, 4, 2 * Time.deltaTime);
-					
-					if(carScript.currentSpeed>50f)
-					{
 
-						y=Mathf.Lerp(y, 4, 10*Time.deltaTime);
-					}
+					y=Mathf.Lerp(y, 4, 10*Time.deltaTime);
 				}
 			}
-			else
-			{tee=false;}
 
 			//Surface is farther
 			if (distanceToGround > 2.5f)
 			{
-				tee2=true;
 				//Lower camera y-axis position
-				if(tee2==true)
-				{
-					y = Mathf.Lerp(y, 1, 2 * Time.deltaTime);
-				}
+				y = Mathf.Lerp(y, 1, 2 * Time.deltaTime);
 			}
 			
 

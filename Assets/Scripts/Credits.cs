@@ -72,8 +72,8 @@ public class Credits : MonoBehaviour {
 
 	private void SetCredits (TextMesh nameMesh, TextMesh positionMesh) // Credits can be change from the this script
 	{
-		nameMesh.text = nameString[namePosition].ToString();
-		positionMesh.text = positionString[namePosition].ToString();
+		nameMesh.text = nameString[namePosition];
+		positionMesh.text = positionString[namePosition];
 	}
 
 	private IEnumerator Wait () // We can wait before the NewCredits script will appear

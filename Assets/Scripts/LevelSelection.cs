@@ -77,9 +77,7 @@ public class LevelSelection : MonoBehaviour {
 	}
 
 	private Texture2D[] GetLevelImages () {   // This method is loading all the texture from the folder(LevelSelection/LevelPic)
-		Texture2D[] textures= null;
-		textures = Resources.LoadAll<Texture2D>("LevelSelection/LevelPic/");
-		return textures;
+		return Resources.LoadAll<Texture2D>("LevelSelection/LevelPic/");
 	}
 
 	private int Level () {
